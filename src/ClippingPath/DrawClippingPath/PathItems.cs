@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace DrawClippingPath
+{
+    public class PathItems
+    {
+        /// <summary>
+        /// Tên path 
+        /// </summary>
+        public string Name { get; set; }
+        public List<Path> Paths { get; set; }
+        public int GetNumOfPoint()
+        {
+            var i = 0;
+            foreach (var cp1 in this.Paths)
+            {
+                i += cp1.cp1s.Count;
+            }
+            return i;
+        }
+    }
+}
