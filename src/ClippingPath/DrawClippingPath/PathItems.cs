@@ -12,9 +12,9 @@ namespace DrawClippingPath
         public int GetNumOfPoint()
         {
             var i = 0;
-            foreach (var cp1 in this.Paths)
+            foreach (var path in this.Paths)
             {
-                i += cp1.cp1s.Count;
+                i += path.cp1s.Count;
             }
             return i;
         }

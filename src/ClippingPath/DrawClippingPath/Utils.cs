@@ -21,7 +21,7 @@ namespace DrawClippingPath
                 PathItems pathItems = new PathItems();
                 pathItems.Name = item.pathName;
                 pathItems.Paths = new List<Path>();
-                List<Path> sUbpaths = new List<Path>();
+                List<Path> subpaths = new List<Path>();
                 foreach (var c in item.pathContents.pathComponents)
                 {
                     var listSubpathListKeys = c.pathComponent.subpathListKey;
@@ -52,10 +52,10 @@ namespace DrawClippingPath
                                 subPath.cp2s.Add(anchorPoint);
                             }
                         }
-                        sUbpaths.Add(subPath);
+                        subpaths.Add(subPath);
                     }
                 }
-                pathItems.Paths = sUbpaths;
+                pathItems.Paths = subpaths;
                 listPath.Add(pathItems);
             }
             return listPath;
