@@ -207,9 +207,9 @@ namespace DrawClippingPath
             canvas.Height = imageThum.Height;
             canvas.Margin = new Thickness(0);
             canvas.Background = ib;
-            var renderBitmap = new RenderTargetBitmap((int)imageThum.Width, (int)imageThum.Height, 96, 96, PixelFormats.Pbgra32);
-            canvas.Measure(new System.Windows.Size((int)canvas.Width, (int)canvas.Height));
-            canvas.Arrange(new Rect(new System.Windows.Size((int)canvas.Width, (int)canvas.Height)));
+            var renderBitmap = new RenderTargetBitmap(imageThum.Width, imageThum.Height, 96, 96, PixelFormats.Pbgra32);
+            canvas.Measure(new System.Windows.Size(canvas.Width, canvas.Height));
+            canvas.Arrange(new Rect(new System.Windows.Size(canvas.Width, canvas.Height)));
 
             // Draw notification and color
             int colorIndex = 0;
